@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class resize : MonoBehaviour {
+
+    /// <summary>
+    /// Awake is empty, so this component does nothing at runtime.
+    /// </summary>
+    void Awake () {
+	}
+	
+}
