@@ -1,0 +1,30 @@
+using UnityEngine;
+using System;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+/// <summary>
+/// The daily dungeon can be played once a day; the day of the last run is kept in
+/// "dailyDungeonDay".
+/// </summary>
+public class dailyDungeonController : MonoBehaviour
+{
+	public void CheckForDailyDungeon()
+	{
+		string today = DateTime.Now.ToString("yyyyMMdd");
+
+		if (ObscuredPrefs.GetString("dailyDungeonDay") == today)
+		{
+			// Shown through the start menu's own message popup.
+			GetComponent<startController>().StartCoroutine("CoDisplayMessage", I2.Loc.ScriptLocalization.Get("daily.played"));
+		}
+		else
+		{
+			ObscuredPrefs.SetString("dailyDungeonDay", today);
+			ObscuredPrefs.SetString("gameMode", "daily");
+			ObscuredPrefs.SetString("levelToLoad", "GameScene");
+			ObscuredPrefs.Save();
+
+			SceneTransitionManager.Instance.StartCoroutine(SceneTransitionManager.Instance.CoEndScene());
+		}
+	}
+}
