@@ -135,7 +135,7 @@ public class startController : MonoBehaviour
 		}
 
 		// Delve unlocks only when every special card type beyond the first five is unlocked,
-		// matching the "-5" in GetAmountOfSpecialCardsUnlocked; with 12 types the player needs 7.
+		// matching the "-5" in GetAmountOfSpecialCardsUnlocked; with 14 types the player needs 9.
 		if(GetAmountOfSpecialCardsUnlocked() >= specialCardTypes.cardTypes.Count - 5)
 		{
 			btnDelve.GetComponent<tk2dUIItem>().sendMessageTarget = this.gameObject;

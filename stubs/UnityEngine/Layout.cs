@@ -159,7 +159,8 @@ namespace UnityEngine
 		{
 			if (!types.TryGetValue(name, out Type type))
 			{
-				type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
+				// The stand-ins and the scripts' assembly, as the engine knows both.
+				type = new[] { typeof(Layout).Assembly, Assembly.Load("game") }.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
 					?? throw new ArgumentException("no component named " + name);
 				types[name] = type;
 			}
