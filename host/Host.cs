@@ -111,6 +111,7 @@ public static class Host
 	{
 		if (go == null || !go.activeInHierarchy)
 		{
+			Console.WriteLine("no active object of that name");
 			return;
 		}
 		StringBuilder line = new StringBuilder(new string(' ', depth * 2) + go.name + " " + go.transform.localPosition);
@@ -144,7 +145,10 @@ public static class Host
 		Console.WriteLine(line);
 		foreach (Transform child in go.transform)
 		{
-			Show(child.gameObject, depth + 1);
+			if (child.gameObject.activeSelf)
+			{
+				Show(child.gameObject, depth + 1);
+			}
 		}
 	}
 }
