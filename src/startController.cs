@@ -291,8 +291,8 @@ public class startController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Checks for a working connection by fetching a public page. Daily results and leaderboard
-	/// sync run only if that succeeds and the player has signed in before.
+	/// Checks for a working connection by fetching a public page. The server message and daily
+	/// results are checked only if that succeeds; leaderboard sync also needs a sign-in before.
 	/// </summary>
 	private IEnumerator CheckConnectionToMasterServer()
 	{
@@ -329,6 +329,7 @@ public class startController : MonoBehaviour
 
 		if (InternetConnectivity)
 		{
+			StartCoroutine(CoCheckMessage());
 			GetComponent<DailyResults>().CheckResults();
 
 			if(ObscuredPrefs.GetBool("playerAuthBefore"))

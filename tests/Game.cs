@@ -11,8 +11,9 @@ static class Game
 {
 	public static string PrefsFile;
 
-	public static void Start(string prefs = "", string screen = "750x1334")
+	public static void Start(string prefs = "", string screen = "750x1334", string proxy = null)
 	{
+		Engine.Proxy = proxy;
 		PrefsFile = Path.GetTempFileName();
 		File.WriteAllText(PrefsFile, prefs.Replace(' ', '\n'));
 		Host.Start(new[] { "--screen", screen, "--prefs", PrefsFile });
