@@ -184,7 +184,9 @@ namespace UnityEngine
 			switch (c.routine.Current)
 			{
 			case WaitForSeconds _:
-				return Time.time + 0.0001f >= c.resumeAt;
+				// Resumes the frame after the time is reached, so a tween of the same length
+				// started with the wait has ended, as in the engine where tweens run first.
+				return Time.time > c.resumeAt + 0.0001f;
 			case WWW www:
 				return www.isDone;
 			case Coroutine inner:
