@@ -31,8 +31,6 @@ public class GooglePlayConnectionResult
 public class GP_LeaderboardResult
 {
 	public bool isSuccess = true;
-
-	public string leaderboardId;
 }
 
 public class GooglePlayerTemplate
@@ -88,6 +86,6 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 	{
 		scores[leaderboardId] = score;
 		Engine.Log("score", leaderboardId + " " + score);
-		ActionScoreSubmited?.Invoke(new GP_LeaderboardResult { leaderboardId = leaderboardId });
+		ActionScoreSubmited?.Invoke(new GP_LeaderboardResult());
 	}
 }

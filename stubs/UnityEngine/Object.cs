@@ -55,8 +55,6 @@ namespace UnityEngine
 		internal bool kept;
 		internal Layout.Node source;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool inScene)
@@ -137,8 +135,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-
-		public string tag => gameObject.tag;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -227,8 +223,6 @@ namespace UnityEngine
 				position = world;
 			}
 		}
-
-		public int childCount => children.Count;
 
 		/// <summary>A child by name, inactive ones too, or by a path such as "a/b".</summary>
 		public Transform Find(string path)

@@ -31,8 +31,6 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	public int SortingOrder { get; set; }
 
-	public tk2dSpriteCollectionData Collection { get; private set; }
-
 	/// <summary>The name of the sprite shown.</summary>
 	public string spriteName { get; set; }
 
@@ -42,11 +40,7 @@ public class tk2dBaseSprite : MonoBehaviour
 		return true;
 	}
 
-	public bool SetSprite(tk2dSpriteCollectionData collection, string name)
-	{
-		Collection = collection;
-		return SetSprite(name);
-	}
+	public bool SetSprite(tk2dSpriteCollectionData collection, string name) => SetSprite(name);
 
 	/// <summary>A new object holding a sprite of type T made from the texture.</summary>
 	public static GameObject CreateFromTexture<T>(Texture2D texture, tk2dSpriteCollectionSize size, Rect region, Vector2 anchor) where T : tk2dBaseSprite
