@@ -71,7 +71,13 @@ public static class Host
 			break;
 		case "type":
 			string[] field = argument.Split(' ', 2);
-			GameObject.Find(field[0]).GetComponent<tk2dUITextInput>().Text = field.Length > 1 ? field[1] : string.Empty;
+			tk2dUITextInput input = GameObject.Find(field[0])?.GetComponent<tk2dUITextInput>();
+			if (input == null)
+			{
+				Console.WriteLine("no active text field " + field[0]);
+				return;
+			}
+			input.Text = field.Length > 1 ? field[1] : string.Empty;
 			break;
 		case "wait":
 			Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
