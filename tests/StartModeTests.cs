@@ -25,8 +25,9 @@ public class StartModeTests
 		AssertFinalLayout();
 
 		Game.Start("startAnimation=1 " + AllUnlocked);
-		Game.Do("wait 1", "tap", "wait 2.5");
+		Game.Do("wait 1", "tap", "wait 0.5", "tap", "wait 2.5");
 		AssertFinalLayout();
+		Assert.Single(Engine.Lines, "[log] no network");
 		Assert.False(GameObject.Find("Intro").GetComponent<AudioSource>().isPlaying);
 		Assert.True(GameObject.Find("TaverneAtmo").GetComponent<AudioSource>().isPlaying);
 	}
