@@ -12,19 +12,18 @@ public class dailyDungeonController : MonoBehaviour
 	{
 		string today = DateTime.Now.ToString("yyyyMMdd");
 
+		// The message popup and the scene load go through the start menu's own coroutines.
 		if (ObscuredPrefs.GetString("dailyDungeonDay") == today)
 		{
-			// Shown through the start menu's own message popup.
 			GetComponent<startController>().StartCoroutine("CoDisplayMessage", I2.Loc.ScriptLocalization.Get("daily.played"));
 		}
 		else
 		{
 			ObscuredPrefs.SetString("dailyDungeonDay", today);
 			ObscuredPrefs.SetString("gameMode", "daily");
-			ObscuredPrefs.SetString("levelToLoad", "GameScene");
 			ObscuredPrefs.Save();
 
-			SceneTransitionManager.Instance.StartCoroutine(SceneTransitionManager.Instance.CoEndScene());
+			GetComponent<startController>().StartCoroutine("CoLoadSceneGame", "GameScene");
 		}
 	}
 }
