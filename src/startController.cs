@@ -101,7 +101,7 @@ public class startController : MonoBehaviour
 		}
 
 		// With the start animation on, the intro track plays and CoStopIntro later cross-fades to
-		// the tavern ambience; otherwise the ambience starts right away.
+		// the tavern ambience; otherwise the ambience starts right away. Either plays only with music on.
 		if (ObscuredPrefs.GetBool("startAnimation"))
 		{
 			if (ObscuredPrefs.GetBool("music"))
@@ -111,7 +111,7 @@ public class startController : MonoBehaviour
 			// Started by name so that StopCoroutine("CoStopIntro") in CoSkipIntro can cancel it.
 			StartCoroutine("CoStopIntro");
 		}
-		else
+		else if (ObscuredPrefs.GetBool("music"))
 		{
 			GameObject.Find("TaverneAtmo").GetComponent<sharedAudio>().FadeIn();
 		}

@@ -14,7 +14,11 @@ public class SettingsTests
 	[Fact]
 	public void J7_SettingsOpensAndClosesWithTheSettingsButton()
 	{
-		OpenSettings("sound=1");
+		Game.Start("tutrialDone=1 sound=1");
+		Game.Do("tap btnSettings", "wait 0.1");
+		Assert.True(GameObject.Find("settingsMenu").transform.localPosition.y > 1000);
+		Game.Do("wait 1.4");
+		Assert.Equal(0, GameObject.Find("settingsMenu").transform.localPosition.y);
 		Assert.Equal("Settings", Game.Text("settingsMenu/topText"));
 		Assert.Equal("Sound on", Label("btnSound"));
 		Assert.Equal("settingsMenu", GameObject.Find("btnSettings").transform.parent.name);
@@ -111,7 +115,13 @@ public class SettingsTests
 		Assert.Equal("Russian", I2.Loc.LocalizationManager.CurrentLanguage);
 		Assert.False(Game.Active("statisticMenu"));
 		Assert.True(GameObject.Find("btnNormal").GetComponent<BoxCollider>().enabled);
-		I2.Loc.LocalizationManager.CurrentLanguage = "English";
+		Game.Do("tap btnSettings", "wait 1.5");
+		Assert.Equal("Настройки", Game.Text("settingsMenu/topText"));
+
+		Host.Start(new[] { "--prefs", Game.PrefsFile });
+		Assert.Equal("Обычный", Game.Text("normalButtonText"));
+		Game.Start("tutrialDone=1");
+		Assert.Equal("Normal", Game.Text("normalButtonText"));
 	}
 
 	[Fact]

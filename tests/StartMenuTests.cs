@@ -8,7 +8,10 @@ public class StartMenuTests
 	[Fact]
 	public void J1_MenuOpensWithButtonsByProgress()
 	{
-		Game.Start();
+		Game.Start("music=0");
+		Assert.All(new[] { "TaverneAtmo", "Intro", "MusicGame", "MusicTrader" }, a => Assert.False(GameObject.Find(a).GetComponent<AudioSource>().isPlaying));
+
+		Game.Start("music=1");
 		Assert.True(Game.Active("btnPlay"));
 		Assert.All(modeButtons, b => Assert.False(Game.Active(b)));
 		Assert.True(Game.Active("TaverneAtmo") && Game.Active("Intro") && Game.Active("MusicGame") && Game.Active("MusicTrader"));

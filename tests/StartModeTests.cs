@@ -139,4 +139,15 @@ public class StartModeTests
 		Assert.False(Game.Active("lockedMenu(Clone)"));
 		Assert.True(GameObject.Find("btnNormal").GetComponent<BoxCollider>().enabled);
 	}
+
+	[Fact]
+	public void UnlockMenuRoutineShowsWhatUnlocksTheMode()
+	{
+		Game.Start("tutrialDone=1");
+		GameObject.Find("StartController").GetComponent<startController>().StartCoroutine("CoOpenUnlockMenu", "delve");
+		Game.Do("wait 1");
+		Assert.Equal("Unlock every special card to play Delve.", Game.Text("androidUnlockMenu(Clone)/text"));
+		Game.Do("tap btnClose", "wait 1");
+		Assert.False(Game.Active("androidUnlockMenu(Clone)"));
+	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the I2 Localization plug-in (I2.Loc): the terms come from Resources/I2Languages.csv,
 // a header "Key,English[,language ...]" and one term a line; a cell left empty falls back to
-// English. Only the members the scripts use.
+// English. The chosen language is kept in the prefs ("language"). Only the members the scripts use.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,15 @@ namespace I2.Loc
 {
 	public static class LocalizationManager
 	{
-		public static string CurrentLanguage = "English";
+		public static string CurrentLanguage
+		{
+			get => UnityEngine.PlayerPrefs.GetString("language", "English");
+			set
+			{
+				UnityEngine.PlayerPrefs.SetString("language", value);
+				UnityEngine.PlayerPrefs.Save();
+			}
+		}
 
 		static List<string[]> rows;
 

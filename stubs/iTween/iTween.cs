@@ -1,8 +1,8 @@
 // Stand-in for the iTween plug-in: MoveTo, ScaleTo and RotateTo move a transform's position,
 // scale or angles to the axes given ("x", "y", "z" or "position"; "islocal") over "time" with
 // the named "easeType", axes not given staying; PunchScale shakes the scale and returns it; Stop
-// ends an object's tweens. A new tween of the same kind replaces the running one. Only the
-// members the scripts use.
+// ends an object's tweens. A new tween of the same kind replaces the running one. A tween reads
+// its start, and the axes not given, on its first tick. Only the members the scripts use.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -53,8 +53,10 @@ public class iTween
 		internal readonly string kind;
 		readonly Transform transform;
 		readonly bool local;
-		readonly Vector3 from;
-		readonly Vector3 to;
+		readonly Hashtable args;
+		Vector3 from;
+		Vector3 to;
+		bool started;
 		readonly float duration;
 		readonly string ease;
 		float elapsed;
@@ -64,10 +66,8 @@ public class iTween
 			this.target = target;
 			this.kind = kind;
 			transform = target.transform;
+			this.args = args;
 			local = args["islocal"] is bool b && b || kind != "move";
-			from = Get();
-			Vector3 start = kind == "punch" ? Vector3.zero : from;
-			to = args["position"] is Vector3 p ? p : new Vector3(Axis(args, "x", start.x), Axis(args, "y", start.y), Axis(args, "z", start.z));
 			duration = args["time"] == null ? 1 : Convert.ToSingle(args["time"]);
 			ease = args["easetype"]?.ToString() ?? (kind == "punch" ? "linear" : "easeOutExpo");
 		}
@@ -98,6 +98,13 @@ public class iTween
 
 		internal override bool Tick(float dt)
 		{
+			if (!started)
+			{
+				started = true;
+				from = Get();
+				Vector3 start = kind == "punch" ? Vector3.zero : from;
+				to = args["position"] is Vector3 p ? p : new Vector3(Axis(args, "x", start.x), Axis(args, "y", start.y), Axis(args, "z", start.z));
+			}
 			elapsed += dt;
 			float t = Math.Min(1, elapsed / duration);
 			if (kind == "punch")
