@@ -5,14 +5,14 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Sends the result of the last daily dungeon run, stored by the game as "dailyResult", with the
-/// username to the game's server; "dailyResultSent" is set once the server has answered, so each
-/// result is sent once.
+/// username to the game's server; "dailyResultSentDay" keeps its day once the server has answered,
+/// so each day's result is sent once.
 /// </summary>
 public class DailyResults : MonoBehaviour
 {
 	public void CheckResults()
 	{
-		if (!string.IsNullOrEmpty(ObscuredPrefs.GetString("dailyResult")) && !ObscuredPrefs.GetBool("dailyResultSent"))
+		if (!string.IsNullOrEmpty(ObscuredPrefs.GetString("dailyResult")) && ObscuredPrefs.GetString("dailyResultSentDay") != ObscuredPrefs.GetString("dailyDungeonDay"))
 		{
 			StartCoroutine(CoSendResult());
 		}
@@ -28,7 +28,7 @@ public class DailyResults : MonoBehaviour
 
 		if (www.error == null)
 		{
-			ObscuredPrefs.SetBool("dailyResultSent", true);
+			ObscuredPrefs.SetString("dailyResultSentDay", ObscuredPrefs.GetString("dailyDungeonDay"));
 			ObscuredPrefs.Save();
 		}
 	}

@@ -8,10 +8,11 @@ public class gameController : MonoBehaviour
 {
 	public int headhuntAmount;
 
-	private int highestSortLayer = 0;
+	private int highestSortLayer = 4;
 
 	/// <summary>
-	/// Each call hands out a layer 10 above the last, more than the 9 a card needs for its parts.
+	/// Each call hands out a layer 10 above the last, starting above a resting card's layer 4,
+	/// more than the 9 a card needs for its parts.
 	/// </summary>
 	public int GetNextHighestSortLayer()
 	{

@@ -43,10 +43,10 @@ public class CardTests
 		Assert.Equal("3", headhunt.numberText.text);
 
 		cardData tamed = Card("tamed/4");
-		Assert.Equal(("Lamb", "M7", 10, 17), (tamed.cardTextText.text, Picture(tamed), tamed.GetComponent<tk2dSprite>().SortingOrder, tamed.tamedIcon.GetComponent<tk2dSprite>().SortingOrder));
+		Assert.Equal(("Lamb", "M7", 14, 21), (tamed.cardTextText.text, Picture(tamed), tamed.GetComponent<tk2dSprite>().SortingOrder, tamed.tamedIcon.GetComponent<tk2dSprite>().SortingOrder));
 		Assert.Equal(new Vector3(1, 1, 1), tamed.tamedIcon.transform.localScale);
 		cardData poisoned = Card("poisened/5");
-		Assert.Equal(("H3", 20, 1f), (Picture(poisoned), poisoned.GetComponent<tk2dSprite>().SortingOrder, Alpha(poisoned.poisenedIcon)));
+		Assert.Equal(("H3", 24, 1f), (Picture(poisoned), poisoned.GetComponent<tk2dSprite>().SortingOrder, Alpha(poisoned.poisenedIcon)));
 
 		cardData trapped = Card("S/4", true);
 		Assert.True(trapped.chain.activeSelf);

@@ -18,20 +18,25 @@ public class OnlineTests
 	public void J6_OnlineStartSendsScoresAndDailyResultOnce()
 	{
 		Message("2026-12-01", "Welcome");
-		Game.Start(Unsynced + " dailyResult=350 username=Bob", proxy: proxy);
+		Game.Start(Unsynced + " dailyResult=350 dailyDungeonDay=20200101 username=Bob", proxy: proxy);
 		Game.Do("wait 1");
 		Assert.Equal(new[] { "[score] YOUR_NORMAL_LEADERBOARD_ID 1042003007011013002", "[score] YOUR_CONSTRUCTED_LEADERBOARD_ID 1010001002003004005", "[score] YOUR_DELVE_LEADERBOARD_ID 12" }, Scores());
 		Assert.True(Game.Logged("[sign-in] Google Play connected"));
 		Assert.Equal("1", Game.Pref("lastHighscoreSynchedAndroidnormal"));
 		Assert.Equal("1", Game.Pref("lastHighscoreSynchedAndroidconstructed"));
 		Assert.Equal("1", Game.Pref("androidLastDelveHighscoreSynched"));
-		Assert.Equal("1", Game.Pref("dailyResultSent"));
+		Assert.Equal("20200101", Game.Pref("dailyResultSentDay"));
 		Assert.Equal("2026-12-01", Game.Pref("lastCheckedTime"));
 		Assert.False(Game.Active("messageMenu(Clone)"));
 
 		Host.Start(new[] { "--prefs", Game.PrefsFile });
 		Game.Do("wait 1");
 		Assert.Empty(Scores());
+
+		File.AppendAllText(Game.PrefsFile, "\ndailyResult=25\ndailyDungeonDay=20200102");
+		Host.Start(new[] { "--prefs", Game.PrefsFile });
+		Game.Do("wait 1");
+		Assert.Equal("20200102", Game.Pref("dailyResultSentDay"));
 	}
 
 	[Fact]
@@ -45,11 +50,11 @@ public class OnlineTests
 	[Fact]
 	public void WithoutNetworkOrSignInNothingIsSent()
 	{
-		Game.Start(Unsynced + " dailyResult=350");
+		Game.Start(Unsynced + " dailyResult=350 dailyDungeonDay=20200101");
 		Game.Do("wait 1");
 		Assert.True(Game.Logged("[log] no network"));
 		Assert.Empty(Scores());
-		Assert.Null(Game.Pref("dailyResultSent"));
+		Assert.Null(Game.Pref("dailyResultSentDay"));
 
 		Game.Start("tutrialDone=1 lastHighscoreAndroidnormal=5", proxy: "http://127.0.0.1:1");
 		Game.Do("wait 1");
