@@ -377,9 +377,9 @@ public class settingsController : MonoBehaviour
     {
         usernameInput = usernameMenu.transform.Find("TextInput").gameObject.GetComponent<tk2dUITextInput>().Text;
 
-        // Empty input becomes the old name. If the old name is also empty, nothing is saved and
-        // the popup stays open.
-        if (String.IsNullOrEmpty(usernameInput))
+        // Input with no letter or digit becomes the old name. If the old name is also empty,
+        // nothing is saved and the popup stays open.
+        if (String.IsNullOrEmpty(usernameInput) || !Regex.IsMatch(usernameInput, "[0-9a-zA-Z]"))
         {
             usernameInput = oldUsername;
         }

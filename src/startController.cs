@@ -728,25 +728,25 @@ public class startController : MonoBehaviour
 
 			if(!ObscuredPrefs.GetBool("lastHighscoreSynchedAndroidnormal"))
 			{
-				GooglePlayManager.ActionScoreSubmited += OnScoreSubmitedAndroid;
 				// scoreType is shared state that tells OnScoreSubmitedAndroid which "synched" flag
 				// to set, so only one normal or constructed submission can be in flight.
 				scoreType = "normal";
 
-				// With no stored score the handler stays subscribed but nothing is submitted.
+				// With no stored score nothing is submitted and no handler waits.
 				if(!string.IsNullOrEmpty(ObscuredPrefs.GetString("lastHighscoreAndroid" + scoreType)))
 				{
+					GooglePlayManager.ActionScoreSubmited += OnScoreSubmitedAndroid;
 					long value = long.Parse(ObscuredPrefs.GetString("lastHighscoreAndroid" + scoreType));
 					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboard, value, string.Empty);
 				}
 			}
 			else if(!ObscuredPrefs.GetBool("lastHighscoreSynchedAndroidconstructed"))
 			{
-				GooglePlayManager.ActionScoreSubmited += OnScoreSubmitedAndroid;
 				scoreType = "constructed";
 
 				if(!string.IsNullOrEmpty(ObscuredPrefs.GetString("lastHighscoreAndroid" + scoreType)))
 				{
+					GooglePlayManager.ActionScoreSubmited += OnScoreSubmitedAndroid;
 					long value = long.Parse(ObscuredPrefs.GetString("lastHighscoreAndroid" + scoreType));
 					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboard2, value, string.Empty);
 				}
@@ -754,10 +754,9 @@ public class startController : MonoBehaviour
 
 			if(!ObscuredPrefs.GetBool("androidLastDelveHighscoreSynched"))
 			{
-				GooglePlayManager.ActionScoreSubmited += OnDelveScoreSubmitedAndroid;
-
 				if(!string.IsNullOrEmpty(ObscuredPrefs.GetString("androidLastDelveHighscore")))
 				{
+					GooglePlayManager.ActionScoreSubmited += OnDelveScoreSubmitedAndroid;
 					int value = int.Parse(ObscuredPrefs.GetString("androidLastDelveHighscore"));
 					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboardDelve, value, string.Empty);
 				}
@@ -769,11 +768,12 @@ public class startController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unsubscribes first so that the call to CheckHighscoreSynch can subscribe again for the next
-	/// score without stacking handlers.
+	/// Leaves the delve board's result to OnDelveScoreSubmitedAndroid. Unsubscribes first so that the
+	/// call to CheckHighscoreSynch can subscribe again for the next score without stacking handlers.
 	/// </summary>
 	private void OnScoreSubmitedAndroid(GP_LeaderboardResult result)
 	{
+		if(result.Leaderboard.Id == "YOUR_DELVE_LEADERBOARD_ID") return;
 		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmitedAndroid;
 
 		if(result.isSuccess)
@@ -787,6 +787,7 @@ public class startController : MonoBehaviour
 
 	private void OnDelveScoreSubmitedAndroid(GP_LeaderboardResult result)
 	{
+		if(result.Leaderboard.Id != "YOUR_DELVE_LEADERBOARD_ID") return;
 		GooglePlayManager.ActionScoreSubmited -= OnDelveScoreSubmitedAndroid;
 		
 		if(result.isSuccess)

@@ -106,10 +106,10 @@ public class trophyListItemController : MonoBehaviour {
 	}
 	
 	IEnumerator CoDisplayPlayerInfo() {
-		// Waits a frame at a time until the player is known; if the player never loads, this loops
-		// forever.
+		// Looks the player up again each frame until it is known.
 		while(player == null) {
 			yield return null;
+			player = GameCenterManager.GetPlayerById(score.PlayerId);
 		}
 		if (player.SmallPhoto != null) {
 			gameObject.transform.Find("userImg").gameObject.GetComponent<userImageController>().ShowImage(player);

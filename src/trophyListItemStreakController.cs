@@ -50,9 +50,10 @@ public class trophyListItemStreakController : MonoBehaviour {
 	}
 	
 	IEnumerator CoDisplayPlayerInfo() {
-		// Polls every frame until the player is set.
+		// Looks the player up again each frame until it is known.
 		while(player == null) {
 			yield return null;
+			player = GameCenterManager.GetPlayerById(score.PlayerId);
 		}
 		if (player.SmallPhoto != null) {
 			gameObject.transform.Find("userImg").gameObject.GetComponent<userImageController>().ShowImage(player);

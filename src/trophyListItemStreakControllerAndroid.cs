@@ -48,9 +48,10 @@ public class trophyListItemStreakControllerAndroid : MonoBehaviour {
 	}
 	
 	IEnumerator CoDisplayPlayerInfo() {
-		// If the player never resolves, this loops forever.
+		// Looks the player up again each frame until it is known.
 		while(player == null) {
 			yield return null;
+			player = GooglePlayManager.Instance.GetPlayerById(score.PlayerId);
 		}
 		if (player.icon != null) {
 			gameObject.transform.Find("userImg").gameObject.GetComponent<userImageControllerAndroid>().ShowImage(player);

@@ -60,6 +60,24 @@ public class LeaderboardTests
 		AssertPlayerShown(row);
 	}
 
+	[Fact]
+	public void PlayerLoadedAfterDisplayIsShown()
+	{
+		GameObject streak = Row("trophyListItemStreak");
+		streak.GetComponent<trophyListItemStreakController>().score = new GK_Score { PlayerId = "p3", LongScore = 7, Rank = 2 };
+		streak.GetComponent<trophyListItemStreakController>().Display();
+		GameObject android = (GameObject)Object.Instantiate(Resources.Load("trophyListItemStreakAndroid"));
+		android.GetComponent<trophyListItemStreakControllerAndroid>().score = new GPScore { PlayerId = "p2", LongScore = 7, Rank = 2 };
+		GooglePlayManager.Instance.players.Remove("p2");
+		android.GetComponent<trophyListItemStreakControllerAndroid>().Display();
+		Engine.Run(0.1f);
+		GameCenterManager.Players["p3"] = GameCenterManager.Players["p2"];
+		GooglePlayManager.Instance.players["p2"] = new GooglePlayerTemplate { playerId = "p2", name = "Ann-Marie O'Neil!", icon = new Texture2D(96, 96) };
+		Engine.Run(0.1f);
+		AssertPlayerShown(streak);
+		AssertPlayerShown(android);
+	}
+
 	[Theory]
 	[InlineData(1000000001002003004L, "0", new[] { "headhunt", "shield", "buff", "swipe", "poisen" })]
 	[InlineData(1999013012011010009L, "999", new[] { "champion", "faith", "chaos", "feast", "tame" })]

@@ -45,6 +45,11 @@ public class OnlineTests
 		Game.Start(Unsynced + " lastHighscoreSynchedAndroidnormal=1", proxy: proxy);
 		Game.Do("wait 1");
 		Assert.Equal(new[] { "[score] YOUR_CONSTRUCTED_LEADERBOARD_ID 1010001002003004005", "[score] YOUR_DELVE_LEADERBOARD_ID 12" }, Scores());
+
+		Game.Start("tutrialDone=1 playerAuthBefore=1 androidLastDelveHighscore=12", proxy: proxy);
+		Game.Do("wait 1");
+		Assert.Equal(new[] { "[score] YOUR_DELVE_LEADERBOARD_ID 12" }, Scores());
+		Assert.Null(Game.Pref("lastHighscoreSynchedAndroidnormal"));
 	}
 
 	[Fact]

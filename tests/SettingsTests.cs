@@ -76,6 +76,10 @@ public class SettingsTests
 		Game.Do("tap btnUsername", "wait 1.5", "tap button", "wait 1");
 		Assert.Equal("Alice", Game.Pref("username"));
 		Assert.False(Game.Active("usernameMenu(Clone)"));
+
+		Game.Do("tap btnUsername", "wait 1.5", "type TextInput  !? #", "tap button", "wait 1");
+		Assert.Equal("Alice", Game.Pref("username"));
+		Assert.False(Game.Active("usernameMenu(Clone)"));
 	}
 
 	[Theory]

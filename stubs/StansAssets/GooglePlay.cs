@@ -1,7 +1,7 @@
 // Stand-in for Stan's Android Native Google Play part: Connect signs in at once and raises
 // ActionConnectionResultReceived with success; SubmitScoreById keeps and logs the score and
-// raises ActionScoreSubmited with success; the players are the ones a caller registers. Only the
-// members the scripts use.
+// raises ActionScoreSubmited with success for that board; the players are the ones a caller
+// registers. Only the members the scripts use.
 using System;
 using System.Collections.Generic;
 using SA.Common.Pattern;
@@ -28,9 +28,15 @@ public class GooglePlayConnectionResult
 	public bool IsSuccess => code == "SUCCESS";
 }
 
+public class GPLeaderBoard
+{
+	public string Id;
+}
+
 public class GP_LeaderboardResult
 {
 	public bool isSuccess = true;
+	public GPLeaderBoard Leaderboard;
 }
 
 public class GooglePlayerTemplate
@@ -86,6 +92,6 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 	{
 		scores[leaderboardId] = score;
 		Engine.Log("score", leaderboardId + " " + score);
-		ActionScoreSubmited?.Invoke(new GP_LeaderboardResult());
+		ActionScoreSubmited?.Invoke(new GP_LeaderboardResult { Leaderboard = new GPLeaderBoard { Id = leaderboardId } });
 	}
 }
