@@ -68,11 +68,12 @@ public class LeaderboardTests
 		streak.GetComponent<trophyListItemStreakController>().Display();
 		GameObject android = (GameObject)Object.Instantiate(Resources.Load("trophyListItemStreakAndroid"));
 		android.GetComponent<trophyListItemStreakControllerAndroid>().score = new GPScore { PlayerId = "p2", LongScore = 7, Rank = 2 };
+		GooglePlayerTemplate late = GooglePlayManager.Instance.players["p2"];
 		GooglePlayManager.Instance.players.Remove("p2");
 		android.GetComponent<trophyListItemStreakControllerAndroid>().Display();
 		Engine.Run(0.1f);
 		GameCenterManager.Players["p3"] = GameCenterManager.Players["p2"];
-		GooglePlayManager.Instance.players["p2"] = new GooglePlayerTemplate { playerId = "p2", name = "Ann-Marie O'Neil!", icon = new Texture2D(96, 96) };
+		GooglePlayManager.Instance.players["p2"] = late;
 		Engine.Run(0.1f);
 		AssertPlayerShown(streak);
 		AssertPlayerShown(android);
