@@ -343,7 +343,7 @@ public class cardData : MonoBehaviour
 				// to put the tamed icon at layer + 7 above the rest of the card.
 				MoveCardToLayer(GC.GetNextHighestSortLayer());
 				tk2dSprite tamedSprite = tamedIcon.GetComponent<tk2dSprite>();
-				HOTween.To((object)tamedSprite, 0.4f, new TweenParms().Prop("color", (object)new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 1f)));
+				HOTween.To(tamedSprite, 0.4f, new TweenParms().Prop("color", new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 1f)));
 				iTween.ScaleTo(tamedIcon, iTween.Hash("x", 1f, "y", 1f, "z", 1f, "islocal", true, "easeType", "easeOutBounce", "time", 1f));
 				break;
 			}
@@ -363,7 +363,7 @@ public class cardData : MonoBehaviour
 				cardText = ScriptLocalization.Get("cardtype.H");
 				// Any particle spawned above for this special card has its emission turned off,
 				// because the card no longer looks special once poisoned.
-				if ((bool)specialCardParticle)
+				if (specialCardParticle)
 				{
 					ParticleSystem.EmissionModule emission = specialCardParticle.GetComponent<ParticleSystem>().emission;
 					emission.enabled = false;
@@ -389,7 +389,7 @@ public class cardData : MonoBehaviour
 				poisenedIcon.SetActive(true);
 				MoveCardToLayer(GC.GetNextHighestSortLayer());
 				tk2dSprite poisenedSprite = poisenedIcon.GetComponent<tk2dSprite>();
-				HOTween.To((object)poisenedSprite, 0.7f, new TweenParms().Prop("color", (object)new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 1f)));
+				HOTween.To(poisenedSprite, 0.7f, new TweenParms().Prop("color", new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 1f)));
 				break;
 			}
 			default:
@@ -406,10 +406,9 @@ public class cardData : MonoBehaviour
 		else
 		{
 			amount = int.Parse(parts[1]);
-			string text = cardType;
-			cardText = ScriptLocalization.Get("cardtype." + text);
-			iconTop.GetComponent<tk2dSprite>().SetSprite(text);
-			switch (text)
+			cardText = ScriptLocalization.Get("cardtype." + cardType);
+			iconTop.GetComponent<tk2dSprite>().SetSprite(cardType);
+			switch (cardType)
 			{
 			case "C":
 				color = "black";
@@ -868,7 +867,7 @@ public class cardData : MonoBehaviour
 	{
 		shadow.SetActive(true);
 		tk2dSprite shadowSprite = shadow.GetComponent<tk2dSprite>();
-		HOTween.To((object)shadowSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(shadowSprite.color.r, shadowSprite.color.g, shadowSprite.color.b, 1f)).Ease(EaseType.EaseOutQuad));
+		HOTween.To(shadowSprite, 0.3f, new TweenParms().Prop("color", new Color(shadowSprite.color.r, shadowSprite.color.g, shadowSprite.color.b, 1f)).Ease(EaseType.EaseOutQuad));
 		// The shadow slides 50 units down and right while the card grows to 1.1, which makes the
 		// card look lifted; DisableShadow sends the shadow back to the card's origin rather than
 		// back by 50.
@@ -879,7 +878,7 @@ public class cardData : MonoBehaviour
 	public void DisableShadow()
 	{
 		tk2dSprite shadowSprite = shadow.GetComponent<tk2dSprite>();
-		HOTween.To((object)shadowSprite, 0.2f, new TweenParms().Prop("color", (object)new Color(shadowSprite.color.r, shadowSprite.color.g, shadowSprite.color.b, 0f)).Ease(EaseType.EaseInQuad));
+		HOTween.To(shadowSprite, 0.2f, new TweenParms().Prop("color", new Color(shadowSprite.color.r, shadowSprite.color.g, shadowSprite.color.b, 0f)).Ease(EaseType.EaseInQuad));
 		// Stopping the running shadow move first keeps an unfinished EnableShadow tween from
 		// fighting the return move.
 		iTween.Stop(shadow);
@@ -919,17 +918,17 @@ public class cardData : MonoBehaviour
 		if (isTrapped)
 		{
 			tk2dSprite chainSprite = chain.GetComponent<tk2dSprite>();
-			HOTween.To((object)chainSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 0f)));
+			HOTween.To(chainSprite, 0.3f, new TweenParms().Prop("color", new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 0f)));
 		}
 		if (cardType == "tamed")
 		{
 			tk2dSprite tamedSprite = tamedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)tamedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 0f)));
+			HOTween.To(tamedSprite, 0.3f, new TweenParms().Prop("color", new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 0f)));
 		}
 		if (cardType == "poisened")
 		{
 			tk2dSprite poisenedSprite = poisenedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)poisenedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 0f)));
+			HOTween.To(poisenedSprite, 0.3f, new TweenParms().Prop("color", new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 0f)));
 		}
 		if (dead)
 		{
@@ -948,11 +947,11 @@ public class cardData : MonoBehaviour
 		TMP_Text[] texts = new TMP_Text[2] { numberText, cardTextText };
 		foreach (tk2dSprite sprite in sprites)
 		{
-			HOTween.To((object)sprite, 0.3f, new TweenParms().Prop("color", (object)new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0f)));
+			HOTween.To(sprite, 0.3f, new TweenParms().Prop("color", new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0f)));
 		}
 		foreach (TMP_Text text in texts)
 		{
-			HOTween.To((object)text, 0.3f, new TweenParms().Prop("color", (object)new Color(text.color.r, text.color.g, text.color.b, 0f)));
+			HOTween.To(text, 0.3f, new TweenParms().Prop("color", new Color(text.color.r, text.color.g, text.color.b, 0f)));
 		}
 	}
 
@@ -988,25 +987,25 @@ public class cardData : MonoBehaviour
 		if (isTrapped)
 		{
 			tk2dSprite chainSprite = chain.GetComponent<tk2dSprite>();
-			HOTween.To((object)chainSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 1f)));
+			HOTween.To(chainSprite, 0.3f, new TweenParms().Prop("color", new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 1f)));
 		}
 		if (cardType == "tamed")
 		{
 			tk2dSprite tamedSprite = tamedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)tamedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 1f)));
+			HOTween.To(tamedSprite, 0.3f, new TweenParms().Prop("color", new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 1f)));
 		}
 		if (cardType == "poisened")
 		{
 			tk2dSprite poisenedSprite = poisenedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)poisenedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 1f)));
+			HOTween.To(poisenedSprite, 0.3f, new TweenParms().Prop("color", new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 1f)));
 		}
 		foreach (tk2dSprite sprite in sprites)
 		{
-			HOTween.To((object)sprite, 0.3f, new TweenParms().Prop("color", (object)new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f)));
+			HOTween.To(sprite, 0.3f, new TweenParms().Prop("color", new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f)));
 		}
 		foreach (TMP_Text text in texts)
 		{
-			HOTween.To((object)text, 0.3f, new TweenParms().Prop("color", (object)new Color(text.color.r, text.color.g, text.color.b, 1f)));
+			HOTween.To(text, 0.3f, new TweenParms().Prop("color", new Color(text.color.r, text.color.g, text.color.b, 1f)));
 		}
 	}
 
@@ -1073,25 +1072,25 @@ public class cardData : MonoBehaviour
 		if (isTrapped)
 		{
 			tk2dSprite chainSprite = chain.GetComponent<tk2dSprite>();
-			HOTween.To((object)chainSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 0.3f)));
+			HOTween.To(chainSprite, 0.3f, new TweenParms().Prop("color", new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 0.3f)));
 		}
 		if (cardType == "tamed")
 		{
 			tk2dSprite tamedSprite = tamedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)tamedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 0.3f)));
+			HOTween.To(tamedSprite, 0.3f, new TweenParms().Prop("color", new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 0.3f)));
 		}
 		if (cardType == "poisened")
 		{
 			tk2dSprite poisenedSprite = poisenedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)poisenedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 0.3f)));
+			HOTween.To(poisenedSprite, 0.3f, new TweenParms().Prop("color", new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 0.3f)));
 		}
 		foreach (tk2dSprite sprite in icons)
 		{
-			HOTween.To((object)sprite, 0.3f, new TweenParms().Prop("color", (object)new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0.3f)));
+			HOTween.To(sprite, 0.3f, new TweenParms().Prop("color", new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0.3f)));
 		}
 		foreach (TMP_Text text in texts)
 		{
-			HOTween.To((object)text, 0.3f, new TweenParms().Prop("color", (object)new Color(text.color.r, text.color.g, text.color.b, 0.3f)));
+			HOTween.To(text, 0.3f, new TweenParms().Prop("color", new Color(text.color.r, text.color.g, text.color.b, 0.3f)));
 		}
 	}
 
@@ -1106,25 +1105,25 @@ public class cardData : MonoBehaviour
 		if (isTrapped)
 		{
 			tk2dSprite chainSprite = chain.GetComponent<tk2dSprite>();
-			HOTween.To((object)chainSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 1f)));
+			HOTween.To(chainSprite, 0.3f, new TweenParms().Prop("color", new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 1f)));
 		}
 		if (cardType == "tamed")
 		{
 			tk2dSprite tamedSprite = tamedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)tamedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 1f)));
+			HOTween.To(tamedSprite, 0.3f, new TweenParms().Prop("color", new Color(tamedSprite.color.r, tamedSprite.color.g, tamedSprite.color.b, 1f)));
 		}
 		if (cardType == "poisened")
 		{
 			tk2dSprite poisenedSprite = poisenedIcon.GetComponent<tk2dSprite>();
-			HOTween.To((object)poisenedSprite, 0.3f, new TweenParms().Prop("color", (object)new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 1f)));
+			HOTween.To(poisenedSprite, 0.3f, new TweenParms().Prop("color", new Color(poisenedSprite.color.r, poisenedSprite.color.g, poisenedSprite.color.b, 1f)));
 		}
 		foreach (tk2dSprite sprite in icons)
 		{
-			HOTween.To((object)sprite, 0.3f, new TweenParms().Prop("color", (object)new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f)));
+			HOTween.To(sprite, 0.3f, new TweenParms().Prop("color", new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f)));
 		}
 		foreach (TMP_Text text in texts)
 		{
-			HOTween.To((object)text, 0.3f, new TweenParms().Prop("color", (object)new Color(text.color.r, text.color.g, text.color.b, 1f)));
+			HOTween.To(text, 0.3f, new TweenParms().Prop("color", new Color(text.color.r, text.color.g, text.color.b, 1f)));
 		}
 	}
 
@@ -1182,7 +1181,7 @@ public class cardData : MonoBehaviour
 	{
 		float orgY = iconTop.transform.localPosition.y;
 		tk2dSprite sprite = iconTop.GetComponent<tk2dSprite>();
-		HOTween.To((object)sprite, 0.1f, new TweenParms().Prop("color", (object)new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0f)));
+		HOTween.To(sprite, 0.1f, new TweenParms().Prop("color", new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0f)));
 		iconTop.transform.localPosition = new Vector3(iconTop.transform.localPosition.x, iconTop.transform.localPosition.y + 25f, iconTop.transform.localPosition.z);
 		yield return new WaitForSeconds(0.12f);
 		if (hand == "left")
@@ -1196,7 +1195,7 @@ public class cardData : MonoBehaviour
 		// Red "H" and "D" cards leave the equip icon transparent after the swap.
 		if (cardType != "H" && cardType != "D")
 		{
-			HOTween.To((object)sprite, 0.4f, new TweenParms().Prop("color", (object)new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f)));
+			HOTween.To(sprite, 0.4f, new TweenParms().Prop("color", new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f)));
 		}
 		iTween.MoveTo(iconTop, iTween.Hash("position", new Vector3(iconTop.transform.localPosition.x, orgY, iconTop.transform.localPosition.z), "islocal", true, "easeType", "easeOutBounce", "time", 0.4f));
 		yield return new WaitForSeconds(0.6f);
@@ -1221,7 +1220,7 @@ public class cardData : MonoBehaviour
 		isTrapped = true;
 		chain.transform.localScale = new Vector3(0f, 0f, 0f);
 		tk2dSprite chainSprite = chain.GetComponent<tk2dSprite>();
-		HOTween.To((object)chainSprite, 0.4f, new TweenParms().Prop("color", (object)new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 1f)));
+		HOTween.To(chainSprite, 0.4f, new TweenParms().Prop("color", new Color(chainSprite.color.r, chainSprite.color.g, chainSprite.color.b, 1f)));
 		iTween.ScaleTo(chain, iTween.Hash("x", 1f, "y", 1f, "z", 1f, "islocal", true, "easeType", "easeOutBounce", "time", 1f));
 	}
 }
