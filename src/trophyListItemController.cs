@@ -34,23 +34,23 @@ public class trophyListItemController : MonoBehaviour {
 		TMPro.TMP_Text userScore = gameObject.transform.Find("userGold").gameObject.GetComponent<TMPro.TMP_Text>();
 		// Digit 0 is skipped; digits 1-3 are gold. For example, 1042003007011015002 gives gold 42
 		// and cards 3, 7, 11, 15, 2.
-		userScore.SetText(int.Parse((cleanScore.Substring(1,3))).ToString());
+		userScore.SetText(int.Parse(cleanScore.Substring(1,3)).ToString());
 		
 		GameObject cardIcon1 = gameObject.transform.Find("cardIcon1").gameObject;
 		// Card groups start at 4, 7, 10, 13 and 16; each value indexes specialCardTypes.cardTypes.
-		cardIcon1.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((cleanScore.Substring(4,3)))]);
+		cardIcon1.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(cleanScore.Substring(4,3))]);
 		
 		GameObject cardIcon2 = gameObject.transform.Find("cardIcon2").gameObject;
-		cardIcon2.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((cleanScore.Substring(7,3)))]);
+		cardIcon2.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(cleanScore.Substring(7,3))]);
 		
 		GameObject cardIcon3 = gameObject.transform.Find("cardIcon3").gameObject;
-		cardIcon3.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((cleanScore.Substring(10,3)))]);
+		cardIcon3.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(cleanScore.Substring(10,3))]);
 		
 		GameObject cardIcon4 = gameObject.transform.Find("cardIcon4").gameObject;
-		cardIcon4.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((cleanScore.Substring(13,3)))]);
+		cardIcon4.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(cleanScore.Substring(13,3))]);
 		
 		GameObject cardIcon5 = gameObject.transform.Find("cardIcon5").gameObject;
-		cardIcon5.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((cleanScore.Substring(16,3)))]);	
+		cardIcon5.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(cleanScore.Substring(16,3))]);	
 		
 		// The userIcon marker stays only on the local player's row.
 		if (score.PlayerId != GameCenterManager.Player.Id) {
@@ -85,13 +85,13 @@ public class trophyListItemController : MonoBehaviour {
 			
 			// Uses the same layout as Display: gold, then five card groups turned into localized
 			// names.
-			challengeButton.GetComponent<challengeButtonController>().score = int.Parse((sc.Substring(1,3)));
+			challengeButton.GetComponent<challengeButtonController>().score = int.Parse(sc.Substring(1,3));
 			
-			challengeButton.GetComponent<challengeButtonController>().cards = new string[] {I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse((sc.Substring(4,3)))]),
-				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse((sc.Substring(7,3)))]),
-				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse((sc.Substring(10,3)))]),
-				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse((sc.Substring(13,3)))]),
-				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse((sc.Substring(16,3)))])
+			challengeButton.GetComponent<challengeButtonController>().cards = new string[] {I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse(sc.Substring(4,3))]),
+				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse(sc.Substring(7,3))]),
+				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse(sc.Substring(10,3))]),
+				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse(sc.Substring(13,3))]),
+				I2.Loc.ScriptLocalization.Get("cardtype."+specialCardTypes.cardTypes[int.Parse(sc.Substring(16,3))])
 			};
 			// Only "goldNormalMode" sets the challenge to normal mode; any other board is treated
 			// as not normal.

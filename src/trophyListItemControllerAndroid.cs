@@ -29,23 +29,23 @@ public class trophyListItemControllerAndroid : MonoBehaviour {
 		
 		TMPro.TMP_Text userScore = gameObject.transform.Find("userGold").gameObject.GetComponent<TMPro.TMP_Text>();
 		// Digits 1-3 are gold; digit 0 is skipped.
-		userScore.SetText(int.Parse((sc.Substring(1,3))).ToString());
+		userScore.SetText(int.Parse(sc.Substring(1,3)).ToString());
 		
 		GameObject cardIcon1 = gameObject.transform.Find("cardIcon1").gameObject;
 		// Card groups start at 4, 7, 10, 13 and 16.
-		cardIcon1.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((sc.Substring(4,3)))]);
+		cardIcon1.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(sc.Substring(4,3))]);
 		
 		GameObject cardIcon2 = gameObject.transform.Find("cardIcon2").gameObject;
-		cardIcon2.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((sc.Substring(7,3)))]);
+		cardIcon2.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(sc.Substring(7,3))]);
 		
 		GameObject cardIcon3 = gameObject.transform.Find("cardIcon3").gameObject;
-		cardIcon3.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((sc.Substring(10,3)))]);
+		cardIcon3.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(sc.Substring(10,3))]);
 		
 		GameObject cardIcon4 = gameObject.transform.Find("cardIcon4").gameObject;
-		cardIcon4.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((sc.Substring(13,3)))]);
+		cardIcon4.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(sc.Substring(13,3))]);
 		
 		GameObject cardIcon5 = gameObject.transform.Find("cardIcon5").gameObject;
-		cardIcon5.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse((sc.Substring(16,3)))]);	
+		cardIcon5.GetComponent<tk2dSprite>().SetSprite(specialCardTypes.cardTypes[int.Parse(sc.Substring(16,3))]);	
 		
 		// The userIcon marker stays only on the local player's row.
 		if (score.PlayerId != GooglePlayManager.Instance.player.playerId) {
