@@ -392,23 +392,23 @@ public class startController : MonoBehaviour
 
 					foreach(object data in dataList)
 					{
-						Dictionary<string, object> dataNotmal = (Dictionary<string, object>)data;
+						Dictionary<string, object> dataNormal = (Dictionary<string, object>)data;
 
 						if(ObscuredPrefs.GetString("lastCheckedTime") == string.Empty)
 						{
-							ObscuredPrefs.SetString("lastCheckedTime", (string)dataNotmal["date"]);
+							ObscuredPrefs.SetString("lastCheckedTime", (string)dataNormal["date"]);
 							ObscuredPrefs.Save();
 						}
 						else
 						{
-							if(ObscuredPrefs.GetString("lastCheckedTime") != (string)dataNotmal["date"])
+							if(ObscuredPrefs.GetString("lastCheckedTime") != (string)dataNormal["date"])
 							{
-								ObscuredPrefs.SetString("lastCheckedTime", (string)dataNotmal["date"]);
+								ObscuredPrefs.SetString("lastCheckedTime", (string)dataNormal["date"]);
 								ObscuredPrefs.Save();
 
-								if((string)dataNotmal["message"] != "empty")
+								if((string)dataNormal["message"] != "empty")
 								{
-									StartCoroutine(CoDisplayMessage((string)dataNotmal["message"]));
+									StartCoroutine(CoDisplayMessage((string)dataNormal["message"]));
 								}
 							}
 						}
@@ -664,10 +664,10 @@ public class startController : MonoBehaviour
 
 		if(lizzardShadow)
 		{
-			tk2dSprite smokeSprite = lizzardShadow.GetComponent<tk2dSprite>();
+			tk2dSprite shadowSprite = lizzardShadow.GetComponent<tk2dSprite>();
 			
-			HOTween.To(smokeSprite, 3f,new TweenParms()
-				.Prop("color", new Color(smokeSprite.color.r, smokeSprite.color.g, smokeSprite.color.b, 0))
+			HOTween.To(shadowSprite, 3f,new TweenParms()
+				.Prop("color", new Color(shadowSprite.color.r, shadowSprite.color.g, shadowSprite.color.b, 0))
 				.Ease(EaseType.EaseOutQuad ));
 		}
 	}
@@ -695,10 +695,10 @@ public class startController : MonoBehaviour
 
 			if(foxShadow)
 			{
-				tk2dSprite smokeSprite = foxShadow.GetComponent<tk2dSprite>();
+				tk2dSprite shadowSprite = foxShadow.GetComponent<tk2dSprite>();
 			
-				HOTween.To(smokeSprite, 3f,new TweenParms()
-					.Prop("color", new Color(smokeSprite.color.r, smokeSprite.color.g, smokeSprite.color.b, 0))
+				HOTween.To(shadowSprite, 3f,new TweenParms()
+					.Prop("color", new Color(shadowSprite.color.r, shadowSprite.color.g, shadowSprite.color.b, 0))
 					.Ease(EaseType.EaseOutQuad ));	
 			}
 		}
@@ -722,8 +722,8 @@ public class startController : MonoBehaviour
 	{
 		if(!ObscuredPrefs.GetBool("isAmazon"))
 		{
-			string leaderboard = "YOUR_NORMAL_LEADERBOARD_ID";
-			string leaderboard2= "YOUR_CONSTRUCTED_LEADERBOARD_ID";
+			string leaderboardNormal = "YOUR_NORMAL_LEADERBOARD_ID";
+			string leaderboardConstructed= "YOUR_CONSTRUCTED_LEADERBOARD_ID";
 			string leaderboardDelve= "YOUR_DELVE_LEADERBOARD_ID";
 
 			if(!ObscuredPrefs.GetBool("lastHighscoreSynchedAndroidnormal"))
@@ -737,7 +737,7 @@ public class startController : MonoBehaviour
 				{
 					GooglePlayManager.ActionScoreSubmited += OnScoreSubmitedAndroid;
 					long value = long.Parse(ObscuredPrefs.GetString("lastHighscoreAndroid" + scoreType));
-					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboard, value, string.Empty);
+					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboardNormal, value, string.Empty);
 				}
 			}
 			else if(!ObscuredPrefs.GetBool("lastHighscoreSynchedAndroidconstructed"))
@@ -748,7 +748,7 @@ public class startController : MonoBehaviour
 				{
 					GooglePlayManager.ActionScoreSubmited += OnScoreSubmitedAndroid;
 					long value = long.Parse(ObscuredPrefs.GetString("lastHighscoreAndroid" + scoreType));
-					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboard2, value, string.Empty);
+					Singleton<GooglePlayManager>.Instance.SubmitScoreById(leaderboardConstructed, value, string.Empty);
 				}
 			}
 
@@ -879,20 +879,20 @@ public class startController : MonoBehaviour
 	/// </summary>
 	private void OpenSettings()
 	{
-		string settingsScene = string.Empty;
+		string settingsPrefab = string.Empty;
 
 		if(ObscuredPrefs.GetBool("isAmazon"))
 		{
-			settingsScene = "settingsMenuAmazon";
+			settingsPrefab = "settingsMenuAmazon";
 		}
 		else
 		{
-			settingsScene = "settingsMenuAndroid";
+			settingsPrefab = "settingsMenuAndroid";
 		}
 		
-		if(!GameObject.Find(settingsScene))
+		if(!GameObject.Find(settingsPrefab))
 		{
-			GameObject newSettingsMenu = GameObject.Instantiate(Resources.Load (settingsScene)) as GameObject;
+			GameObject newSettingsMenu = GameObject.Instantiate(Resources.Load (settingsPrefab)) as GameObject;
 			newSettingsMenu.transform.parent = GameObject.Find ("UI").transform;
 			newSettingsMenu.transform.localScale = new Vector3(1,1,1);
 			newSettingsMenu.transform.localPosition = new Vector3(0,1854,0);
