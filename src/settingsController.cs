@@ -265,13 +265,13 @@ public class settingsController : MonoBehaviour
         btnSettings.transform.localPosition = new Vector3(-512, 9, btnSettings.transform.localPosition.z);
         btnSettings.GetComponent<batController>().Idle();
 
-        var statisticsMenu = Instantiate(Resources.Load("languageMenu")) as GameObject;
-        statisticsMenu.transform.parent = GameObject.Find("UI").transform;
-        statisticsMenu.transform.localScale = new Vector3(1, 1, 1);
+        var languageMenu = Instantiate(Resources.Load("languageMenu")) as GameObject;
+        languageMenu.transform.parent = GameObject.Find("UI").transform;
+        languageMenu.transform.localScale = new Vector3(1, 1, 1);
         // The new menu starts at y 1854, above the screen, the same height this menu slides out to
         // (1845). The new menu is expected to animate itself in.
-        statisticsMenu.transform.localPosition = new Vector3(0, 1854, 0);
-        statisticsMenu.name = "statisticMenu";
+        languageMenu.transform.localPosition = new Vector3(0, 1854, 0);
+        languageMenu.name = "statisticMenu";
 
         Destroy(this.gameObject);
     }
